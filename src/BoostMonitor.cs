@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour defined.
+/// </summary>
+class BoostMonitor : MonoBehaviour
+{
+}

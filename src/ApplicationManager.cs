@@ -4,7 +4,7 @@ using UnityEngine;
 /// Lives across scene loads and holds level data, the current mode and level, saved scores, and the
 /// timed loading screen.
 /// </summary>
-public class ApplicationManager : MonoBehaviour
+internal class ApplicationManager : MonoBehaviour
 {
     public static ApplicationManager singleton;
     public static bool isLoading = false;

@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// Collects runs of same-themed tiles and rewards a run once it reaches the level's minimum length.
 /// </summary>
-public class ComboManager : MonoBehaviour {
+internal class ComboManager : MonoBehaviour {
     [System.NonSerialized]
     public EntityBase entityBase;
     

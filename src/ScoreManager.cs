@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class ScoreManager : MonoBehaviour 
+internal class ScoreManager : MonoBehaviour 
 {
     public static ScoreManager singleton = null;
     

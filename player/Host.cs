@@ -38,16 +38,31 @@ static class Host
 
 	public static void Click(Vector3 at) { Gesture(at, at); }
 
+	/// <summary>The active object of that name, one on screen first where several share it.</summary>
 	public static GameObject Find(string name)
 	{
-		foreach (GameObject g in Engine.ActiveObjects()) if (g.name == name) return g;
-		throw new ArgumentException("no active object named " + name);
+		GameObject found = null;
+		foreach (GameObject g in Engine.ActiveObjects())
+		{
+			if (g.name != name) continue;
+			if (!IsGui(g)) return g;
+			Vector3 p = ScreenPoint(g);
+			if (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) return g;
+			if (found == null) found = g;
+		}
+		if (found == null) throw new ArgumentException("no active object named " + name);
+		return found;
 	}
 
 	/// <summary>A button's screen rectangle centre, else the object's position through the camera.</summary>
+	static bool IsGui(GameObject g)
+	{
+		return g.GetComponent<ImageButton>() != null || g.GetComponent<GUITexture>() != null || g.GetComponent<GUIText>() != null;
+	}
+
 	public static Vector3 ScreenPoint(GameObject g)
 	{
-		if (g.GetComponent<ImageButton>() != null || g.GetComponent<GUITexture>() != null || g.GetComponent<GUIText>() != null)
+		if (IsGui(g))
 			return new Vector3(Screen.width * g.transform.position.x, Screen.height * g.transform.position.y, 0);
 		return Camera.mainCamera.WorldToScreenPoint(g.transform.position);
 	}

@@ -28,6 +28,7 @@ namespace UnityEngine
 		/// <summary>Clears every object and the clock, for a fresh start.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); behaviours.Clear(); doomed.Clear(); errors.Clear();
 			pendingLevel = null; building = false;
 			Time.Reset(); Input.Reset();

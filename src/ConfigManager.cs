@@ -49,7 +49,7 @@ class ConfigManager : MonoBehaviour {
     
     public static void UnlockLevel(string lvlName)
     {
-        PlayerPrefs.SetInt(lvlName+"_Locked", 1);
+        PlayerPrefs.SetInt(lvlName+"_Locked", 0);
     }
     
     /// <summary>

@@ -56,6 +56,18 @@ class EntityBase : MonoBehaviour
     void Start()
     {
         this.config.OnSpawn.DoTrigger( 1, this.transform.position );
+        this.DoActions( EntityActionBase.ActionType.OnSpawn );
+    }
+
+    /// <summary>
+    /// Fires the entity actions on this object whose actionType is the given moment.
+    /// </summary>
+    void DoActions( EntityActionBase.ActionType moment )
+    {
+        foreach( EntityActionBase action in this.GetComponents( typeof( EntityActionBase ) ) )
+        {
+            if( action.actionType == moment ) action.DoAction();
+        }
     }
 
     public void SetSuper( bool thisSuper )
@@ -69,6 +81,7 @@ class EntityBase : MonoBehaviour
     public virtual void Kill()
     {
         this.config.OnKill.DoTrigger( 1, this.transform.position);
+        this.DoActions( EntityActionBase.ActionType.OnKill );
         this.gameObject.SendMessage( "Destroy", null, SendMessageOptions.DontRequireReceiver );
     }
 
@@ -79,6 +92,7 @@ class EntityBase : MonoBehaviour
     public virtual void Destroy()
     {
         this.config.OnDestroy.DoTrigger( 1, this.transform.position );
+        this.DoActions( EntityActionBase.ActionType.OnDestroy );
 
         if( this.entitySpawnManager != null )
         {

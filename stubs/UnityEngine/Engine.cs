@@ -246,7 +246,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.Name == "awoken" || f.Name == "started" || f.Name == "children" || f.Name == "parentTransform") continue;
-					if (!engineType && !f.IsPublic) continue;
+					if (!engineType && (!f.IsPublic || f.IsNotSerialized)) continue;
 					object v = f.GetValue(from);
 					if (Copyable(f.FieldType) || engineType) f.SetValue(to, Remap(v, map));
 				}

@@ -219,6 +219,7 @@ namespace UnityEngine
 		public Component GetComponent(Type t) { return owner.GetComponent(t); }
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
 		public Component GetComponent(string typeName) { return owner.GetComponent(typeName); }
+		public Component[] GetComponents(Type t) { return owner.components.FindAll(c => t.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 		public Component[] GetComponentsInChildren(Type t) { return owner.GetComponentsInChildren(t); }
 		public void SendMessage(string method) { owner.SendMessage(method); }
 		public void SendMessage(string method, object value) { owner.SendMessage(method, value); }

@@ -18,8 +18,6 @@ class TileCursor {
 		tile = thisTile;
 		startLocation = tile.gridLocation;
 		startPosition = cursor.position;
-		// The constructor registers itself, and Update adds it again. Kill's Remove takes out only
-		// one entry, so a duplicate can stay in the list.
 		cursors.Add(this);
 	}
 	
@@ -35,7 +33,7 @@ class TileCursor {
 		if(cursor.phase != Cursor.Phase.Began) { return; }
 		Tile tileUnderMouse = TileForPosition(cursor.position);
 		if(tileUnderMouse == null) { return; }
-		cursors.Add(new TileCursor(cursor, tileUnderMouse));
+		new TileCursor(cursor, tileUnderMouse);
 	}
 	
 	static public Tile TileForPosition(Vector3 thisPosition) {

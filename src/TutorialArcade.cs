@@ -162,6 +162,7 @@ class TutorialArcade:MonoBehaviour
 				if( ApplicationManager.singleton != null )
 				{
 					ApplicationManager.singleton.DoLevelEndScoring();
+					ApplicationManager.singleton.UnlockNextLevel();
 				}
 				
 			break;

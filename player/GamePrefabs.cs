@@ -82,6 +82,7 @@ static partial class Scenes
 	{
 		GameObject footprint = Prefab(() => Obj("Footprint"));
 		GameObject feathers = Effect("Feathers", 1f);
+		GameObject superGlow = ImageEffect("SuperGlow", 0);
 		return Prefab(() =>
 		{
 			GameObject g = Entity("Chicken", EntityBase.EntityType.Chicken, EntityBase.BaseType.Player, 1.5f);
@@ -95,6 +96,7 @@ static partial class Scenes
 			EntityOnKill onKill = Add<EntityOnKill>(g);
 			onKill.audioClipsToSpawn = new AudioClip[] { Clip("chicken squawk", 0.5f) };
 			onKill.prefabsToSpawn = new GameObject[] { feathers };
+			ChickenPowers(g, superGlow);
 			return g;
 		});
 	}
@@ -109,6 +111,7 @@ static partial class Scenes
 			EntityCollider c = Add<EntityCollider>(g);
 			c.entityType = EntityBase.EntityType.Coop;
 			c.destroysEntities = new EntityBase.EntityType[] { EntityBase.EntityType.Chicken };
+			c.ignoreEntities = AllBut(EntityBase.EntityType.Chicken);
 			Collider box = Add<Collider>(g);
 			box.center = new Vector3(0, 1, 0);
 			box.size = new Vector3(2, 2, 2);

@@ -34,6 +34,7 @@ static partial class Scenes
 		tiles.tileProps = new TileProp[] { PropPrefab("Fence", Tile.Type.Straight), PropPrefab("Haystack", Tile.Type.Cross),
 			PropPrefab("Tree", Tile.Type.Turn), PropPrefab("Scarecrow", Tile.Type.Turn) };
 		tiles.entitySpawners = new EntitySpawnManager[] { chickens };
+		Enemies(tiles, chickens);
 		GameObject coopTile = CoopPrefab();
 		CoopSpawner coop = Spawner<CoopSpawner>("Coop", coopTile, true);
 		coop.coopPrefab = coopTile.GetComponent<Tile>();

@@ -46,17 +46,13 @@ class EntityBase : MonoBehaviour
     public EntitySpawnConfig spawnConfig = null;
 
     /// <summary>
-    /// Disabled because it needs no Update; Start still runs once.
+    /// Disabled once Start has run, because it needs no Update (disabled in Awake, Start would never run).
     /// </summary>
-    void Awake()
-    {
-        this.enabled = false;
-    }
-
     void Start()
     {
         this.config.OnSpawn.DoTrigger( 1, this.transform.position );
         this.DoActions( EntityActionBase.ActionType.OnSpawn );
+        this.enabled = false;
     }
 
     /// <summary>

@@ -34,8 +34,13 @@ class EntityCollider : MonoBehaviour
         this.IsSuper = thisSuper;
     }
 
+    /// <summary>
+    /// Removed first, so a Start sent again (EntityMovementUFO re-sends it to what it sets down)
+    /// does not register this collider twice.
+    /// </summary>
     void Start()
     {
+        EntityCollisionManager.Remove( this );
         EntityCollisionManager.AddSource( this );
     }
 

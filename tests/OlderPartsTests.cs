@@ -210,8 +210,6 @@ public class OlderPartsTests
 		spawner.spawnerConfigType = "Hen";
 		GameObject a = spawner.SpawnObject(), b = spawner.SpawnObject();
 		a.transform.position = new Vector3(2, 0, 0);
-		// EntityBase.Awake disables it, and Start, its spawn moment, runs only once it is enabled.
-		a.GetComponent<EntityBase>().enabled = b.GetComponent<EntityBase>().enabled = true;
 		Engine.Frame();
 		Assert.Equal(2, Count("hen spawned"));
 		a.SendMessage("Kill");

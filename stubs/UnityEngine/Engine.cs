@@ -258,7 +258,7 @@ namespace UnityEngine
 			if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
 			if (t.IsArray) return Copyable(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Copyable(t.GetGenericArguments()[0]);
-			return t.IsSerializable && !typeof(IEnumerable).IsAssignableFrom(t);
+			return false;
 		}
 
 		static object Remap(object v, Dictionary<Object, Object> map)

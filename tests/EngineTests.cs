@@ -127,7 +127,7 @@ public class EngineTests
 		Assert.Same(copy.transform, rotator.frontRightWheel.transform.parent);
 		Assert.Equal(10, rotator.wheelSpeed);
 		Engine.Frame();
-		Assert.Equal(10, rotator.rearLeftWheel.transform.localEulerAngles.x, 2);
-		Assert.Equal(0, prefab.GetComponent<TractorWheelRotator>().rearLeftWheel.transform.localEulerAngles.x, 2);
+		Assert.Equal(10, rotator.rearLeftWheel.transform.localRotation.eulerAngles.x, 2);
+		Assert.Equal(0, prefab.GetComponent<TractorWheelRotator>().rearLeftWheel.transform.localRotation.eulerAngles.x, 2);
 	}
 }

@@ -34,7 +34,7 @@ public class GameTests
 		return placed;
 	}
 
-	static float Turned(Quaternion before, Tile t) { return Quaternion.Angle(before * Quaternion.Euler(0, 90, 0), t.transform.rotation); }
+	static float Turned(Quaternion before, Tile t) { return Vector3.Angle(before * Quaternion.Euler(0, 90, 0) * Vector3.forward, t.transform.forward); }
 
 	[Fact]
 	public void TapTurnsATileAndDragOrFlickSlidesItIntoTheEmptyCell()

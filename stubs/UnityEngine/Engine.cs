@@ -222,7 +222,7 @@ namespace UnityEngine
 			buildingPrefab = false;
 			GameObject g = new GameObject(src.name);
 			buildingPrefab = prefab;
-			g.activeSelf = src.activeSelf; g.tag = src.tag; g.layer = src.layer;
+			g.activeSelf = src.activeSelf; g.tag = src.tag;
 			map[src] = g;
 			map[src.transform] = g.transform;
 			made.Add(new KeyValuePair<Component, Component>(src.transform, g.transform));

@@ -42,11 +42,6 @@ namespace UnityEngine
 			return Engine.Clone(original, position, rotation);
 		}
 
-		public static Object FindObjectOfType(Type t)
-		{
-			Object[] all = FindObjectsOfType(t);
-			return all.Length > 0 ? all[0] : null;
-		}
 		public static Object[] FindObjectsOfType(Type t)
 		{
 			List<Object> found = new List<Object>();
@@ -65,7 +60,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelf = true, keepOnLoad, isPrefab;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
@@ -118,11 +112,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string typeName)
-		{
-			foreach (Component c in components) if (c.GetType().Name == typeName && !c.destroyed) return c;
-			return null;
-		}
 
 		public Component[] GetComponentsInChildren(Type t)
 		{
@@ -149,8 +138,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string method) { BroadcastMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string method, object value) { BroadcastMessage(method, value, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string method, object value, SendMessageOptions options)
 		{
 			if (!Broadcast(method, value) && options == SendMessageOptions.RequireReceiver)
@@ -205,7 +192,6 @@ namespace UnityEngine
 		public GUITexture guiTexture { get { return Get<GUITexture>(); } }
 		public Animation animation { get { return Get<Animation>(); } }
 		public Rigidbody rigidbody { get { return Get<Rigidbody>(); } }
-		public ParticleEmitter particleEmitter { get { return Get<ParticleEmitter>(); } }
 	}
 
 	public class Component : Object
@@ -218,7 +204,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type t) { return owner.GetComponent(t); }
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
-		public Component GetComponent(string typeName) { return owner.GetComponent(typeName); }
 		public Component[] GetComponents(Type t) { return owner.components.FindAll(c => t.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 		public Component[] GetComponentsInChildren(Type t) { return owner.GetComponentsInChildren(t); }
 		public void SendMessage(string method) { owner.SendMessage(method); }
@@ -226,14 +211,12 @@ namespace UnityEngine
 		public void SendMessage(string method, object value, SendMessageOptions options) { owner.SendMessage(method, value, options); }
 		public void BroadcastMessage(string method, object value, SendMessageOptions options) { owner.BroadcastMessage(method, value, options); }
 
-		public Camera camera { get { return owner.camera; } }
 		public Collider collider { get { return owner.collider; } }
 		public AudioSource audio { get { return owner.audio; } }
 		public GUIText guiText { get { return owner.guiText; } }
 		public GUITexture guiTexture { get { return owner.guiTexture; } }
 		public Animation animation { get { return owner.animation; } }
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
-		public ParticleEmitter particleEmitter { get { return owner.particleEmitter; } }
 	}
 
 	public class Behaviour : Component

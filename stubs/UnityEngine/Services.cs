@@ -53,7 +53,7 @@ namespace UnityEngine
 		public static int height = 768;
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer }
+	public enum RuntimePlatform { OSXEditor, OSXWebPlayer, WindowsWebPlayer, IPhonePlayer }
 
 	public static class Application
 	{
@@ -127,7 +127,6 @@ namespace UnityEngine
 			int v;
 			return Values().TryGetValue(key, out v) ? v : defaultValue;
 		}
-		public static int GetInt(string key) { return GetInt(key, 0); }
 
 		public static void SetInt(string key, int value)
 		{
@@ -141,7 +140,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine(message); }
 	}
 }

@@ -93,7 +93,7 @@ static class Host
 			GUIText text = g.guiText;
 			if (text != null && text.enabled) s.AppendLine("  text " + g.name + ": " + text.text.Replace("\n", " / "));
 			if (g.GetComponent<ImageButton>() != null) s.AppendLine("  button " + g.name);
-			else if (g.guiTexture != null && g.guiTexture.enabled)
+			else if (g.guiTexture != null && g.guiTexture.enabled && g.transform.lossyScale.x != 0)
 				s.AppendLine("  image " + g.name + (g.guiTexture.texture != null ? ": " + g.guiTexture.texture.name : ""));
 		}
 		if (TileManager.singleton != null && Application.loadedLevelName != "Menu") s.Append(Board());

@@ -46,7 +46,7 @@ class EntityBase : MonoBehaviour
     public EntitySpawnConfig spawnConfig = null;
 
     /// <summary>
-    /// Disabled once Start has run, because it needs no Update (disabled in Awake, Start would never run).
+    /// Disabled once Start has run, because it needs no Update.
     /// </summary>
     void Start()
     {

@@ -160,7 +160,7 @@ public class OlderPartsTests
 	}
 
 	[Fact]
-	public void MovementBaseAcceptsOnlyStillAllowedUnoccupiedTiles()
+	public void EntityMovementBaseAcceptsOnlyStillAllowedUnoccupiedTiles()
 	{
 		Boot();
 		EntityMovementBase mover = new GameObject("Fox").AddComponent<EntityMovementBase>();

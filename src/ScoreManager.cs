@@ -41,7 +41,7 @@ internal class ScoreManager : MonoBehaviour
         SetDisplay(0);
     }
     
-    void OnDistroy()
+    void OnDestroy()
     {
         singleton = null;
     }

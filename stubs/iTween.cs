@@ -201,15 +201,13 @@ public class iTween : MonoBehaviour
 		switch (kind)
 		{
 			case Kind.Move:
+			case Kind.MoveBy:
 				t.position = points != null ? Along(p) : Vector3.LerpUnclamped(startVector, endVector, p);
 				if (args.ContainsKey("looktarget"))
 				{
 					Vector3 look = AsVector(args["looktarget"], x => x.position) - t.position;
 					if (look != Vector3.zero) t.rotation = Quaternion.LookRotation(look);
 				}
-				break;
-			case Kind.MoveBy:
-				t.position = Vector3.LerpUnclamped(startVector, endVector, p);
 				break;
 			case Kind.Scale:
 				t.localScale = Vector3.LerpUnclamped(startVector, endVector, p);

@@ -3,16 +3,10 @@ using Xunit;
 
 public class GameTests
 {
-	/// <summary>Boots to the menu past its intro (buttons on), opens the level of Arcade and waits out
-	/// its loading screen: the ready title is up.</summary>
+	/// <summary>Opens the level of Arcade: the ready title is up.</summary>
 	static void PlayLevel(string level)
 	{
-		Randomize.randomSeed = new System.Random(7);
-		Play.BootTo("Menu", 8);
-		ApplicationManager.singleton.LoadModeConfig("Arcade");
-		ApplicationManager.singleton.LoadLevelConfig(level);
-		ApplicationManager.singleton.StartLevel();
-		Play.Wait(4);
+		Play.Level(level);
 		Assert.Equal("Game", Application.loadedLevelName);
 	}
 

@@ -22,6 +22,18 @@ static class Play
 		Assert.Equal(scene, Application.loadedLevelName);
 	}
 
+	/// <summary>Boots to the menu past its intro (buttons on), with a fixed seed, opens the level of
+	/// Arcade and waits out its loading screen.</summary>
+	public static void Level(string level)
+	{
+		Randomize.randomSeed = new System.Random(7);
+		BootTo("Menu", 8);
+		ApplicationManager.singleton.LoadModeConfig("Arcade");
+		ApplicationManager.singleton.LoadLevelConfig(level);
+		ApplicationManager.singleton.StartLevel();
+		Engine.Run(4);
+	}
+
 	public static void Wait(float seconds) { Engine.Run(seconds); }
 
 	public static string Text(string name) { return Host.Find(name).guiText.text; }

@@ -18,11 +18,7 @@ public class TutorialTests
 	[Fact]
 	public void TutorialTakesATapAndASlideOnItsTilesThenEndsOnTheCompletePanelWithLevel2Open()
 	{
-		Play.BootTo("Menu", 8);
-		ApplicationManager.singleton.LoadModeConfig("Arcade");
-		ApplicationManager.singleton.LoadLevelConfig("a1");
-		ApplicationManager.singleton.StartLevel();
-		Play.Wait(4);
+		Play.Level("a1");
 		Assert.Equal("Tutorial 1", Application.loadedLevelName);
 		Assert.Equal("How To Play", Title());
 		Assert.Equal("0 / 2", Play.Text("Objective"));

@@ -54,12 +54,12 @@ static class Host
 		return found;
 	}
 
-	/// <summary>A button's screen rectangle centre, else the object's position through the camera.</summary>
 	static bool IsGui(GameObject g)
 	{
 		return g.GetComponent<ImageButton>() != null || g.GetComponent<GUITexture>() != null || g.GetComponent<GUIText>() != null;
 	}
 
+	/// <summary>A button's screen rectangle centre, else the object's position through the camera.</summary>
 	public static Vector3 ScreenPoint(GameObject g)
 	{
 		if (IsGui(g))
@@ -113,7 +113,7 @@ static class Host
 			for (int x = 0; x < m.tileGrid.GetLength(0); x++)
 			{
 				Tile t = m.tileGrid[x, y];
-				string cell = t == null ? "." : t.type + "/" + t.theme + "/" + Mathf(t.transform.eulerAngles.y);
+				string cell = t == null ? "." : t.type + "/" + t.theme + "/" + Heading(t.transform.eulerAngles.y);
 				foreach (EntityBase e in entities)
 				{
 					if (e.GetComponent<Tile>() != null) continue;
@@ -127,5 +127,5 @@ static class Host
 		return s.ToString();
 	}
 
-	static int Mathf(float angle) { return ((int)Math.Round(angle / 90.0) * 90) % 360; }
+	static int Heading(float angle) { return ((int)Math.Round(angle / 90.0) * 90) % 360; }
 }

@@ -2,6 +2,7 @@
 // print-out of what the scene shows.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 
@@ -83,7 +84,7 @@ static class Host
 		Gesture(mid, mid + new Vector3(dx, 0, 0));
 	}
 
-	/// <summary>The scene's name, its texts, buttons and images, and the board where there is one.</summary>
+	/// <summary>The scene's name, its texts, buttons, images and playing sounds, and the board where there is one.</summary>
 	public static string Show()
 	{
 		StringBuilder s = new StringBuilder();
@@ -95,6 +96,12 @@ static class Host
 			if (g.GetComponent<ImageButton>() != null) s.AppendLine("  button " + g.name);
 			else if (g.guiTexture != null && g.guiTexture.enabled && g.transform.lossyScale.x != 0)
 				s.AppendLine("  image " + g.name + (g.guiTexture.texture != null ? ": " + g.guiTexture.texture.name : ""));
+			foreach (Component c in g.transform.GetComponents(typeof(AudioSource)))
+			{
+				AudioSource a = (AudioSource)c;
+				if (!a.enabled || !a.isPlaying) continue;
+				s.AppendLine("  sound " + g.name + ": " + a.clip.name + (a.volume < 1 ? " volume " + a.volume.ToString("0.00", CultureInfo.InvariantCulture) : "") + (a.mute ? " (muted)" : ""));
+			}
 		}
 		if (TileManager.singleton != null && Application.loadedLevelName != "Menu") s.Append(Board());
 		return s.ToString();

@@ -35,6 +35,7 @@ static class Program
 				break;
 			case "drag": Host.Drag(I(w[1]), I(w[2]), I(w[3]), I(w[4])); break;
 			case "swipe": Host.Swipe(F(w[1])); break;
+			case "xml": GameObject.Find("ApplicationManager").SendMessage("LoadLevelXml", System.IO.File.ReadAllText(w[1])); break;
 			default: Console.WriteLine("? unknown command: " + w[0]); break;
 		}
 	}

@@ -161,11 +161,11 @@ class EntityMovementUFO : MovementBase
             return;
         
         targetObject.transform.parent = null;
-        // Hidden and moved up out of play; SetCurrentTile null clears its tile until it is
-        // dropped.
+        // SetCurrentTile null clears its tile until it is dropped; it goes first, since messages
+        // do not reach an inactive object. Then it is hidden and moved up out of play.
+        targetObject.SendMessage("SetCurrentTile", null, SendMessageOptions.DontRequireReceiver);
         targetObject.SetActiveRecursively(false);
         targetObject.transform.position = Vector3.up * 40;
-        targetObject.SendMessage("SetCurrentTile", null, SendMessageOptions.DontRequireReceiver);
         DoRaisBeam();
     }
     

@@ -128,6 +128,7 @@ public class EntityTests
 		ObjectiveManager.Add(1);
 		Until(() => !coin.active);
 		Assert.Equal(40, coin.transform.position.y);
+		Assert.True(coin.GetComponent<EntityBase>().currentTile == null);
 		Until(() => coin.active);
 		Tile to = coin.transform.parent.GetComponent<Tile>();
 		Assert.Contains(to, row);

@@ -132,8 +132,10 @@ namespace UnityEngine
 
 		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
+		/// <summary>Not sent to an inactive object, as Unity documents.</summary>
 		public void SendMessage(string method, object value, SendMessageOptions options)
 		{
+			if (!activeInHierarchy) return;
 			if (!Deliver(method, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}

@@ -125,6 +125,12 @@ class EntityCollider : MonoBehaviour
         {
             GoalManager.Add( this.iGoal );
         }
+
+	    if( this.iScore != 0 )
+	    {
+            ScoreManager.ShowPowerUpText( iScore.ToString(), this.transform.position );
+		    ScoreManager.AddScore( iScore );
+	    }
     }
 
     public void CollidedWithSource( EntityCollider sourceCollider )
@@ -184,13 +190,6 @@ class EntityCollider : MonoBehaviour
                 }
             }
         }
-
-	    // Score is granted on every call, whether or not a rule matched.
-	    if( this.iScore != 0 )
-	    {
-            ScoreManager.ShowPowerUpText( iScore.ToString(), this.transform.position );
-		    ScoreManager.AddScore( iScore );
-	    }
     }
 
     /// <summary>

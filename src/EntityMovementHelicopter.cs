@@ -129,12 +129,15 @@ class EntityMovementHelicopter : MovementBase
         
         if (subSpawner != null)
         {
-            // SpawnObject returns null when the sub-spawner has no prefab.
+            // SpawnObject returns null when the sub-spawner has no prefab; nothing is dropped then.
             GameObject lootObj = subSpawner.SpawnObject();
-            lootObj.transform.parent = targetTile.transform;
-            lootObj.transform.position = targetTile.transform.position;
-            lootObj.SendMessage("SetCurrentTile", targetTile, SendMessageOptions.DontRequireReceiver);
-            lootObj.SendMessage("SetOnTile", targetTile, SendMessageOptions.DontRequireReceiver);
+            if (lootObj != null)
+            {
+                lootObj.transform.parent = targetTile.transform;
+                lootObj.transform.position = targetTile.transform.position;
+                lootObj.SendMessage("SetCurrentTile", targetTile, SendMessageOptions.DontRequireReceiver);
+                lootObj.SendMessage("SetOnTile", targetTile, SendMessageOptions.DontRequireReceiver);
+            }
         }
         
         DoGoAway();

@@ -22,6 +22,7 @@ internal class MovementBase : MonoBehaviour {
 	
 	public void SetDizzy(bool thisDizzy) {
 		isDizzy = thisDizzy;
+		if (thisDizzy) dizzyDelay.Begin(dizzyTime); else dizzyDelay.Reset();
 	}
 	
 	private void Awake() {	

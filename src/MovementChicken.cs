@@ -121,7 +121,7 @@ internal class MovementChicken : MovementBase {
 					AudioEffect.PlayClip(wallBounceAudio);
 					path = tile.PathLessThan(1f, transform.position);
 					if (path != null) path = path.Copy(); 
-					path.currentIndex = 0;
+					if (path != null) path.currentIndex = 0;
 					
 					gameObject.SendMessage("ClearComboTiles", null, SendMessageOptions.DontRequireReceiver);
 					gameObject.SendMessage("AddComboTile", tile, SendMessageOptions.DontRequireReceiver);
@@ -131,6 +131,8 @@ internal class MovementChicken : MovementBase {
 				
 			}
 			
+			// With no path starting here, ValidatePath picks one of the tile's paths next frame.
+			if (path == null) return;
 			endPosition = tile.PositionRelative(path.End());
 			targetDirection = Vector3.Normalize(endPosition - transform.position);
 			transform.Translate(targetDirection * travelDistance, Space.World);

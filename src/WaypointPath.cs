@@ -80,10 +80,10 @@ class WaypointPath {
 		ret.path = (ArrayList)path.Clone();
 		ret.currentIndex = currentIndex;
 		ret.path.Insert(ret.currentIndex+1,thisPoint);
-		// Counts the points from the inserted one to the end, which after the reverse is the index
-		// of the old Start. With 5 points and currentIndex 1, the count is 6, this gives 4, and
-		// the inserted point lands at 3.
-		int oldLength = ret.path.Count-(ret.currentIndex+1);
+		// Counts the points after the inserted one, which after the reverse is the index of the
+		// inserted point, so the copy starts there. With 5 points and currentIndex 1, the count
+		// is 6 and this gives 3.
+		int oldLength = ret.path.Count-(ret.currentIndex+2);
 		ret.path.Reverse();
 		ret.currentIndex = oldLength;
 		return ret;

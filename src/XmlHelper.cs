@@ -11,7 +11,7 @@ class XmlHelper {
 	public string nodeInnerText = string.Empty;
 	
 	public XmlHelper() {}
-    public int FloatVal() { return Convert.ToInt16(nodeInnerText); }
+    public float FloatVal() { return Convert.ToSingle(nodeInnerText); }
     /// <summary>
     /// Parses with ToInt16, so text outside -32768 to 32767, or non-numeric text, throws.
     /// </summary>

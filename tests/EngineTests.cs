@@ -11,7 +11,7 @@ public class EngineTests
 	{
 		LevelConfig level = LevelConfig.LevelFromXmlString("<level><Name>t1</Name><Title>Hen\\nHouse</Title>" +
 			"<Grid><Width>5</Width><Height>6</Height></Grid><Time>-30</Time><Spawners><Spawner><Type>Egg</Type>" +
-			"<SpawnDelay><Min>2</Min><Max>4</Max></SpawnDelay><SubDelay><Min>1</Min><Max>3</Max></SubDelay>" +
+			"<SpawnDelay><Min>2</Min><Max>4</Max></SpawnDelay><SubDelay><Min>1</Min><Max>3</Max></SubDelay><Speed>2.5</Speed>" +
 			"<OnKill><Score>10</Score><TimeMultiplier>2</TimeMultiplier></OnKill><MaxSameTime>2</MaxSameTime>" +
 			"<Collision><KillSource>1</KillSource><Destroy>0</Destroy><Time>5</Time></Collision></Spawner></Spawners>" +
 			"<Tutorials><Tutorial>tap</Tutorial><Tutorial>slide</Tutorial></Tutorials></level>");
@@ -21,7 +21,7 @@ public class EngineTests
 		Assert.Equal(6, level.Grid.Height);
 		Assert.Equal(-30, level.TimeVal);
 		ObjectConfig egg = level.FindSpawnerByType("Egg");
-		Assert.Equal(new float[] { 2, 4, 1, 3 }, new[] { egg.SpawnDelay.Min, egg.SpawnDelay.Max, egg.SubDelay.Min, egg.SubDelay.Max });
+		Assert.Equal(new float[] { 2, 4, 1, 3, 2.5f }, new[] { egg.SpawnDelay.Min, egg.SpawnDelay.Max, egg.SubDelay.Min, egg.SubDelay.Max, egg.Speed });
 		Assert.Equal(10, egg.OnKill.Score);
 		Assert.Equal(2, egg.OnKill.TimeMultiplier);
 		Assert.Equal(2, egg.MaxSameTime);

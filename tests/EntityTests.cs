@@ -141,9 +141,22 @@ public class EntityTests
 	}
 
 	[Fact]
+	public void WithNoBoxesPrefabTheTractorDropsNothingAndFliesOff()
+	{
+		PlayRow("<Spawner><Type>Boxes</Type></Spawner>" +
+			"<Spawner><Type>Tractor</Type><MaxSameTime>1</MaxSameTime><MaxForLevel>1</MaxForLevel><OnObjective>1</OnObjective><Speed>10</Speed></Spawner>");
+		Spawner("Boxes").entityPrefab = null;
+		ObjectiveManager.Add(1);
+		Until(() => Play.Active("Tractor"));
+		Until(() => !Play.Active("Tractor"));
+		Assert.Empty(Spawner("Boxes").entities);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void ColliderRulesSpawnGatesAndTileRules()
 	{
-		Tile[] row = PlayRow("<Spawner><Type>Boxes</Type></Spawner>");
+		Tile[] row = PlayRow("<Spawner><Type>Boxes</Type></Spawner><Spawner><Type>Clock</Type><Collision><Score>20</Score></Collision></Spawner>");
 		int n = 0;
 		// Far apart, so that only the calls below make them touch.
 		Func<string, EntityCollider> make = type =>
@@ -164,6 +177,12 @@ public class EntityTests
 		Assert.Equal(0, ScoreManager.GetScore());
 		hen.CollidedWithSource(coin);
 		Assert.Equal(100, ScoreManager.GetScore());
+		// A collision score too is paid once a contact, whichever side reports it.
+		EntityCollider clock = make("Clock");
+		clock.CollidedWithSource(hen);
+		hen.CollidedWithSource(clock);
+		clock.CollidedWithSource(hen);
+		Assert.Equal(120, ScoreManager.GetScore());
 		// Boxes turn her back.
 		Vector3 facing = hen.transform.forward;
 		boxes.CollidedWithSource(hen);
@@ -256,6 +275,11 @@ public class EntityTests
 		Play.Wait(5);
 		Assert.False(Chicken.GetComponent<EntityCollider>().IsSuper);
 		Assert.False(Play.Active("SuperGlow(Clone)"));
+		// Made dizzy, as EntityDizzy tells her, she stands still.
+		Chicken.SendMessage("SetDizzy", true);
+		at = Chicken.transform.position;
+		Play.Wait(1);
+		Assert.Equal(at, Chicken.transform.position);
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -259,6 +259,10 @@ public class GameTests
 		Assert.True(back.CanMoveNext());
 		Assert.Equal(new Vector3(-4, 0, 0), back.End());
 		Assert.False(back.CanMoveNext());
+		// Turned at a point on the leg from 0 to 4: the copy walks from there back to 0.
+		WaypointPath turned = path.ReversedCopyAtLocation(new Vector3(1, 0, 0));
+		Assert.Equal(new Vector3(1, 0, 0), turned.Start());
+		Assert.Equal(Vector3.zero, turned.End());
 		path.Reverse();
 		Assert.Equal(0, path.currentIndex);
 		Assert.Equal(new Vector3(4, 0, 0), path.Start());

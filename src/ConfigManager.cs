@@ -167,8 +167,8 @@ class ConfigManager : MonoBehaviour {
     }
     
     /// <summary>
-    /// Returns names from iIndex to the end of the mode's list. A start at or past the end gives an
-    /// empty list.
+    /// Returns up to iLength names from iIndex, clamped to the end of the mode's list. A start at or
+    /// past the end gives an empty list.
     /// </summary>
     public static List<string> LevelNames(int iIndex, int iLength)
     {
@@ -176,9 +176,9 @@ class ConfigManager : MonoBehaviour {
         if (singleton == null) { return levels; }
         if (singleton.mode == null) { return levels; }
         if (iIndex >= singleton.mode.levelNames.Count) { return levels; }
-        if (iIndex + iLength >= singleton.mode.levelNames.Count) { iLength = singleton.mode.levelNames.Count - 1 - iIndex; }
+        if (iIndex + iLength >= singleton.mode.levelNames.Count) { iLength = singleton.mode.levelNames.Count - iIndex; }
         
-        for (int i = iIndex; i < singleton.mode.levelNames.Count; i++)
+        for (int i = iIndex; i < iIndex + iLength; i++)
         {
             levels.Add(singleton.mode.levelNames[i]);
         }

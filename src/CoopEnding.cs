@@ -9,6 +9,7 @@ class CoopEnding:MonoBehaviour
 {
 	private Vector3 waypoint2 = Vector3.zero;
 	private Vector3 finalWaypoint = Vector3.zero;
+	private GameObject camWatch;
 	
 	private void Start()
 	{
@@ -39,8 +40,8 @@ class CoopEnding:MonoBehaviour
 		finalWaypoint = coopPosition + pointDirection * 1.5f;
 		
 		// A temporary object that exists only to give the tween a target position and a rotation
-		// facing the coop.
-		GameObject camWatch = new GameObject();
+		// facing the coop; destroyed when the camera gets there.
+		camWatch = new GameObject();
 		camWatch.transform.position = waypoint1;
 		camWatch.transform.LookAt( watchTarget.transform );
 		
@@ -73,6 +74,7 @@ class CoopEnding:MonoBehaviour
 	public void CoopEndingCamReady()
 	{
 		Time.timeScale = 1;
+		Destroy( camWatch );
 
 		// Lifts the pass over the player by one unit before ending near the coop.
 		Vector3[] thePath = { waypoint2 + Vector3.up * 1, finalWaypoint };

@@ -46,6 +46,7 @@ public class Cursor
         startPosition = position;
         startTime = Time.realtimeSinceStartup;
         phaseStartTime = Time.realtimeSinceStartup;
+        UpdateTouch(touch);
     }
 
     public Cursor(int button)
@@ -82,7 +83,7 @@ public class Cursor
         // Releasing the button ends the cursor; position is not updated on that frame.
         if ( !Input.GetMouseButton(touchId) )
         {
-            phase = Phase.Ended;
+            ChangePhase(Phase.Ended);
         }
         else
         {
@@ -93,11 +94,11 @@ public class Cursor
             // frame counts as stationary.
             if ( deltaPosition == Vector3.zero )
             {
-                phase = Phase.Stationary;
+                ChangePhase(Phase.Stationary);
             }
             else
             {
-                phase = Phase.Moved;
+                ChangePhase(Phase.Moved);
             }
         }   
     }
@@ -107,21 +108,21 @@ public class Cursor
         switch ( touch.phase )
         {
             case TouchPhase.Began:
-                phase = Phase.Began;
+                ChangePhase(Phase.Began);
                 break;
             case TouchPhase.Stationary:
-                phase = Phase.Stationary;
+                ChangePhase(Phase.Stationary);
                 break;
             case TouchPhase.Moved:
-                phase = Phase.Moved;
+                ChangePhase(Phase.Moved);
                 break;
             case TouchPhase.Ended:
-                phase = Phase.Ended;
+                ChangePhase(Phase.Ended);
                 // Ended and Canceled return early, keeping the last position instead of the
                 // touch's final one.
                 return;
             case TouchPhase.Canceled:
-                phase = Phase.Canceled;
+                ChangePhase(Phase.Canceled);
                 return;
         }
         position = touch.position;
@@ -131,9 +132,10 @@ public class Cursor
     
     void ChangePhase(Phase newPhase)
     {
-        // Only resets the phase timer on a real change; the phase field itself is not set here.
+        // Only resets the phase timer on a real change.
         if ( phase == newPhase ) return;
         phaseStartTime = Time.realtimeSinceStartup;
+        phase = newPhase;
     }
 
     public float PhaseTime()

@@ -88,7 +88,7 @@ public class CursorMonitor : MonoBehaviour
             }
             else
             {
-                // A touch with no matching cursor starts a new one, whatever phase it reports.
+                // A touch with no matching cursor starts a new one in the phase it reports.
                 cursors.Add(new Cursor(thisTouch));
             } 
         }

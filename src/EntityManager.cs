@@ -71,7 +71,7 @@ class EntityManager : MonoBehaviour
         if (MaxAlive() || MaxSpawned()) //Check number of entites is not too many
             return;
 
-        for (int im = 0; im < MinToSpawn(); im++) //Check if we need to spawn more
+        for (int im = MinToSpawn(); im > 0; im--) //Check if we need to spawn more
             SpawnObject();
 
         if (!TimeOrObjectiveReady()) //Check if we are at the right time or objetive.

@@ -11,6 +11,7 @@ class EntitySuper : MonoBehaviour
     public float superDelay = 5;
     public Delay superTime = new Delay();
     private GameObject particleObj;
+    private ArrayList particleObjs = new ArrayList();
 
     public AudioClip[] audioClipsToSpawn = new AudioClip[0];
     public GameObject[] prefabsToSpawn = new GameObject[0];
@@ -50,9 +51,9 @@ class EntitySuper : MonoBehaviour
         foreach (GameObject prefab in prefabsToSpawn)
         {
             particleObj = (GameObject)Instantiate(prefab, transform.position, Quaternion.identity);
-            // Only the last spawned prefab is kept in particleObj, so StopSuper destroys only that
-            // one; the others stay parented to this object.
+            // Each is kept in particleObjs, so StopSuper destroys them all.
             particleObj.transform.parent = gameObject.transform;
+            particleObjs.Add(particleObj);
         }
     }
     
@@ -79,11 +80,13 @@ class EntitySuper : MonoBehaviour
     private void StopSuper()
     {
         gameObject.SendMessage("SetSuper", false, SendMessageOptions.DontRequireReceiver);
-        if (particleObj != null)
+        foreach (GameObject obj in particleObjs)
         {
-            Destroy(particleObj);
-            particleObj = null;
+            if (obj != null)
+                Destroy(obj);
         }
+        particleObjs.Clear();
+        particleObj = null;
     }
     
     private void EndingSuper()

@@ -51,8 +51,8 @@ internal class ScoreManager : MonoBehaviour
         if ( !scoreDelta.IsActive() ) return;
         
         // Counts up from the old score over 2 seconds, for example old 100 plus 50 shows 125
-        // halfway; the step goes through Int16, so an added amount past 32767 overflows.
-        int newScore = oldScore + System.Convert.ToInt16( scoreDelta.Delta() * deltaScore );
+        // halfway.
+        int newScore = oldScore + System.Convert.ToInt32( scoreDelta.Delta() * deltaScore );
         SetDisplay( newScore );
         if ( scoreDelta.IsDone() )
         {

@@ -86,7 +86,6 @@ class EntitySuper : MonoBehaviour
                 Destroy(obj);
         }
         particleObjs.Clear();
-        particleObj = null;
     }
     
     private void EndingSuper()

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1: boot, the loading screen and its tips, LoaderCheck.</summary>
+/// <summary>Boot, the loading screen and its tips, LoaderCheck.</summary>
 public class BootTests
 {
 	[Fact]

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 2-4: the main menu, the mode carousel and level select, and the rules they rest on.</summary>
+/// <summary>The main menu, the mode carousel and level select, and the rules they rest on.</summary>
 public class MenuTests
 {
 	static readonly Vector3 Centre = new Vector3(512, 384, 0);

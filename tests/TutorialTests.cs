@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 12, the tutorial, and the mode-complete part of job 13.</summary>
+/// <summary>The tutorial and the mode-complete scene.</summary>
 public class TutorialTests
 {
 	static string Title() { return Play.Text("Title"); }

@@ -4,8 +4,9 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>ConfigManager and the older parts, each through its own calls on game objects.</summary>
-public class OlderPartsTests
+/// <summary>ConfigManager, EntityManager, EntityConfigCollision, EntityMovementBase, the entity actions and the
+/// test scripts, each through its own calls on game objects.</summary>
+public class SpareScriptsTests
 {
 	const string Level = "<level><Name>t</Name><TileCombo>2</TileCombo><Spawners>" +
 		"<Spawner><Type>Hen</Type><CountAtStart>1</CountAtStart><MinSameTime>2</MinSameTime><MaxSameTime>3</MaxSameTime>" +

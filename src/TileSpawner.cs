@@ -65,55 +65,51 @@ internal class TileSpawner : EntitySpawnManager
             GetNextPattern();
         if (tile==null)
             return null;
-        ArrayList sl=TileManager.singleton.EmptyLocationList();
-        if (sl.Count<=0)
+        ArrayList openList=TileManager.singleton.EmptyLocationList();
+        if (openList.Count<=0)
             return null;
-        GridLocation location=(GridLocation)sl[Randomize.Integer(0,sl.Count)];
+        GridLocation location=(GridLocation)openList[Randomize.Integer(0,openList.Count)];
         // create tile
         ArrayList tileProps=GetProps(tile.type);
-        Object objectClone;
         // create tile from tile.gameObject
-        objectClone=Instantiate(tile.gameObject);
-        var so=(GameObject)objectClone;
+        GameObject tileObject=(GameObject)Instantiate(tile.gameObject);
         // add random prop to tile
         if (tileProps.Count>0 && CanSpawnProps())
         {
             TileProp prop=(TileProp)tileProps[Randomize.Integer(0,tileProps.Count)];
-            Object objectPropClone;
-            objectPropClone=Instantiate(prop.gameObject);
-            var so2=(GameObject)objectPropClone;
-            so2.transform.parent=so.transform;
+            GameObject propObject=(GameObject)Instantiate(prop.gameObject);
+            propObject.transform.parent=tileObject.transform;
         }
         totalSpawned++;
         // add object to tile
         GameObject objectToSpawn = null;
         // Only the first spawner that reports it can spawn and returns an object contributes. A
         // null result lets the next one try.
-        foreach (EntitySpawnManager m in entitySpawners)
+        foreach (EntitySpawnManager spawner in entitySpawners)
         {
             if (objectToSpawn != null)
                 break;
-            if (m.CanSpawnObject())
-                objectToSpawn = m.SpawnObject();
+            if (spawner.CanSpawnObject())
+                objectToSpawn = spawner.SpawnObject();
         }
         // This is the Tile on the clone, not the prefab, so the manager and entity get the placed
         // instance.
-        Tile t=(Tile)so.GetComponent(typeof(Tile));
+        Tile newTile=(Tile)tileObject.GetComponent(typeof(Tile));
         if (objectToSpawn!=null)
         {
-            objectToSpawn.transform.parent=so.transform;
+            objectToSpawn.transform.parent=tileObject.transform;
             // Entities without these handlers are silently ignored.
-            objectToSpawn.SendMessage("SetCurrentTile",t,SendMessageOptions.DontRequireReceiver);
-            objectToSpawn.SendMessage("SetOnTile",t,SendMessageOptions.DontRequireReceiver);
+            objectToSpawn.SendMessage("SetCurrentTile",newTile,SendMessageOptions.DontRequireReceiver);
+            objectToSpawn.SendMessage("SetOnTile",newTile,SendMessageOptions.DontRequireReceiver);
         }
         // Add the tile to its location
-        TileManager.singleton.AddTileToLocation(t,location);
+        TileManager.singleton.AddTileToLocation(newTile,location);
         // The description is registered only for the first tile this spawner creates.
         if (totalSpawned == 1 && sDescription != string.Empty)
         {
-            EntityDescriptionManager.Add(so, spawnerConfigType, sDescription);
+            EntityDescriptionManager.Add(tileObject, spawnerConfigType, sDescription);
         }
-        return so;
+        return tileObject;
     }
 
     /// <summary>

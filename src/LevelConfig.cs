@@ -60,9 +60,9 @@ class LevelConfig : XmlHelper
             // Only the first "level" element of each asset is read. An asset with none passes
             // null, which gives an all-default level.
             XmlNodeList tmpList = lvlDoc.GetElementsByTagName("level");
-            LevelConfig lvlCFig = new LevelConfig(tmpList[0]);
+            LevelConfig lvlConfig = new LevelConfig(tmpList[0]);
 
-            list.levels.Add(lvlCFig);
+            list.levels.Add(lvlConfig);
         }
         
         return list;
@@ -82,9 +82,9 @@ class LevelConfig : XmlHelper
             XmlDocument lvlDoc = new XmlDocument();
             lvlDoc.LoadXml(level.text);
             XmlNodeList tmpList = lvlDoc.GetElementsByTagName("level");
-            LevelConfig lvlCFig = new LevelConfig(tmpList[0]);
+            LevelConfig lvlConfig = new LevelConfig(tmpList[0]);
 			
-			list.Add(lvlCFig);
+			list.Add(lvlConfig);
 		}
 		
 		return list;
@@ -98,9 +98,9 @@ class LevelConfig : XmlHelper
         lvlDoc.XmlResolver = null;
         lvlDoc.LoadXml(xmlString);
         XmlNodeList tmpList = lvlDoc.GetElementsByTagName("level");
-        LevelConfig lvlCFig = new LevelConfig(tmpList[0]);
+        LevelConfig lvlConfig = new LevelConfig(tmpList[0]);
 
-        return lvlCFig;
+        return lvlConfig;
     }
 
     public override void ProcessNode(XmlNode n)

@@ -197,9 +197,9 @@ internal class MovementChicken : MovementBase {
 	public void CameraFollowInCoop() {
 		// Boost is switched off on reaching the coop.
 		boostValid = false;
-		GameObject coopCheatCheck = GameObject.Find("CoopFollowIn");
-		if (coopCheatCheck != null) {
-			coopCheatCheck.AddComponent(typeof(CoopEnding));
+		GameObject coopFollowIn = GameObject.Find("CoopFollowIn");
+		if (coopFollowIn != null) {
+			coopFollowIn.AddComponent(typeof(CoopEnding));
 		}
 	}
 	

@@ -6,7 +6,7 @@ using System.Collections;
 /// </summary>
 internal class Pattern {
 	
-	private int[] pattrn = new int[0];
+	private int[] sequence = new int[0];
 	private int index;
 	private bool cycled;
 	
@@ -14,11 +14,11 @@ internal class Pattern {
 		char[] expr = { ',' };
 		string[] splitString = patternString.Split(expr);
 		
-		pattrn = new int[splitString.Length];
+		sequence = new int[splitString.Length];
 		
 		for (int i = 0; i < splitString.Length; i++){
 			// Each entry must parse as a 16-bit integer or the conversion throws.
-			pattrn[i] = System.Convert.ToInt16(splitString[i]);
+			sequence[i] = System.Convert.ToInt16(splitString[i]);
 		}
 	}
 
@@ -29,12 +29,12 @@ internal class Pattern {
 			indexArray.Add(i);
 		}
 		
-		pattrn = new int[indexArray.Count];
+		sequence = new int[indexArray.Count];
 		
-		for (int i = 0; i < pattrn.Length; i++) {
+		for (int i = 0; i < sequence.Length; i++) {
 			// Draws a remaining index without replacement, so each index appears exactly once.
 			int rIndex = (int)indexArray[Randomize.Integer(0, indexArray.Count)];
-			pattrn[i] = rIndex;
+			sequence[i] = rIndex;
 			indexArray.Remove(rIndex);
 		}
 		
@@ -43,11 +43,11 @@ internal class Pattern {
 	public Pattern(){}
 	
 	public int Next() {
-		if (pattrn.Length <= 0) return 0;
-		int result = pattrn[index];
+		if (sequence.Length <= 0) return 0;
+		int result = sequence[index];
 		index++;
 		// Wraps back to the start and records that the full sequence has been used.
-		if (index >= pattrn.Length) {
+		if (index >= sequence.Length) {
 			index = 0;
 			cycled = true;
 		}

@@ -522,11 +522,11 @@ class TutorialArcade:MonoBehaviour
 	
 	void SetDescriptor( string title, string desc )
 	{
-		GameObject title2 = GameObject.Find( "Title" );
-		GameObject desc2 = GameObject.Find( "Description" );
+		GameObject titleObj = GameObject.Find( "Title" );
+		GameObject descObj = GameObject.Find( "Description" );
 		
-		title2.guiText.text = title;
-		desc2.guiText.text = desc;
+		titleObj.guiText.text = title;
+		descObj.guiText.text = desc;
 		
 	}
 

@@ -83,9 +83,9 @@ class WaypointPath {
 		// Counts the points after the inserted one, which after the reverse is the index of the
 		// inserted point, so the copy starts there. With 5 points and currentIndex 1, the count
 		// is 6 and this gives 3.
-		int oldLength = ret.path.Count-(ret.currentIndex+2);
+		int insertedIndex = ret.path.Count-(ret.currentIndex+2);
 		ret.path.Reverse();
-		ret.currentIndex = oldLength;
+		ret.currentIndex = insertedIndex;
 		return ret;
 	}
 	public override string ToString () {

@@ -106,7 +106,7 @@ internal class ApplicationManager : MonoBehaviour
     
     void LoadVersionInfo()
     {
-        TextAsset version = (TextAsset)Resources.Load("version", typeof(TextAsset)) as TextAsset;
+        TextAsset version = Resources.Load("version", typeof(TextAsset)) as TextAsset;
         if ( version != null )
         {
             versionString = version.text;

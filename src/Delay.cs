@@ -146,7 +146,7 @@ internal class Delay {
 
 		// Progress is clamped to 1, e.g. 3 s of a 2 s delay reads 1; scale 2 makes a 2 s delay
 		// finish in 1 s.
-		float d = SecFromStart() / Convert.ToSingle(secTotal) * scale;	
+		float d = SecFromStart() / secTotal * scale;	
 		if (d > 1) d = 1;
 		
 		return d;

@@ -48,11 +48,8 @@ class EntityDizzyBoxes : MonoBehaviour
 		Vector3 moveDir = new Vector3( Randomize.Float( -1f, 1f ), 0, Randomize.Float( -1f, 1f ) );
 		moveDir = Vector3.Normalize( moveDir );
 
-		Vector3[] positions = new Vector3[ 1 ];
-		positions[ 0 ] = box.transform.position + ( moveDir * 32f );
-		
 		Hashtable moveArgs = new Hashtable();
-		moveArgs.Add( "position", positions[ 0 ] );
+		moveArgs.Add( "position", box.transform.position + ( moveDir * 32f ) );
 		moveArgs.Add( "time", 0.7f );
 		moveArgs.Add( "easetype", iTween.EaseType.linear );
 		

@@ -1,11 +1,11 @@
 using UnityEngine;
 using System.Collections;
 
+/// <summary>
+/// Only holds a list of managers; pausing and resuming here do nothing.
+/// </summary>
 public class GameManager : MonoBehaviour 
 {
-    /// <summary>
-    /// Only holds a list of managers; pausing and resuming here do nothing.
-    /// </summary>
     public static GameManager singleton = null;
     
     //manage all manager objects    

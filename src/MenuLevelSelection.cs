@@ -16,7 +16,7 @@ class MenuLevelSelection : MonoBehaviour
 			
 	private int levelDisplayMax = 10;
 	
-	System.Collections.ArrayList levelNames = new System.Collections.ArrayList();
+	ArrayList levelNames = new ArrayList();
 	
 	void Start()
 	{			
@@ -100,8 +100,8 @@ class MenuLevelSelection : MonoBehaviour
 			thisEgg = FindChild("Star1",levelObj.transform);
 			if(thisEgg != null) thisEgg.active = false;
 		}
-		GameObject unlockedObj = FindChild("LevelLock",levelObj.transform);
-		if(unlockedObj != null) unlockedObj.SetActiveRecursively(false);				
+		GameObject lockObj = FindChild("LevelLock",levelObj.transform);
+		if(lockObj != null) lockObj.SetActiveRecursively(false);				
 	}
 	
 	public void NextLevelSet()
@@ -140,10 +140,9 @@ class MenuLevelSelection : MonoBehaviour
 	/// </summary>
 	GameObject FindChild(string childName, Transform parentTransform)
 	{
-		Transform target = parentTransform;
-		if(target == null) return null;
+		if(parentTransform == null) return null;
 		GameObject childObj = null;
-		foreach(Transform t in target)
+		foreach(Transform t in parentTransform)
 		{			
 			childObj = FindChild(childName,t);
 			if(childObj != null) return childObj;
@@ -152,9 +151,9 @@ class MenuLevelSelection : MonoBehaviour
 		return null;
 	}		
 	
-	System.Collections.ArrayList GetLevelNames(int startIndex, int length)
+	ArrayList GetLevelNames(int startIndex, int length)
 	{
-		System.Collections.ArrayList returnList = new System.Collections.ArrayList();
+		ArrayList returnList = new ArrayList();
 		for(int i = startIndex; i < length; i++)
 		{
 			returnList.Add("Level " + (i + 1));

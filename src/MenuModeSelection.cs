@@ -27,8 +27,8 @@ class MenuModeSelection : MonoBehaviour
 	int activeIndicatorIndex;
 	int lastPage;	
 	
-	System.Collections.ArrayList modeNames = new System.Collections.ArrayList();
-	System.Collections.ArrayList pageIndicators = new System.Collections.ArrayList();
+	ArrayList modeNames = new ArrayList();
+	ArrayList pageIndicators = new ArrayList();
 	
 	Vector3 mousePositionStart = Vector3.zero;
 	
@@ -66,7 +66,6 @@ class MenuModeSelection : MonoBehaviour
 		else
 		{					
 			Hashtable ht = new Hashtable();
-			ht = new Hashtable();
 			// ignoretimescale is needed because time is paused when the menu loads.
 			ht.Add("scale", new Vector3(1f,4f,1f));
 			ht.Add("time",1.3f);
@@ -169,7 +168,7 @@ class MenuModeSelection : MonoBehaviour
 		ht.Add("time",Math.Abs(distance / 2));
 		ht.Add("ignoretimescale",true);
 		ht.Add("easetype", iTween.EaseType.easeOutSine);
-		iTween.MoveTo(buttonHolderObj.gameObject,ht);
+		iTween.MoveTo(buttonHolderObj,ht);
 		SetPageIndicator(thisPageIndex);
 	}
 	
@@ -216,7 +215,7 @@ class MenuModeSelection : MonoBehaviour
 		GameObject indicatorObj = (GameObject)GameObject.Instantiate(prefab);
 		indicatorObj.transform.parent = indicatorHolderObj.transform;	
 		indicatorObj.transform.localPosition = new Vector3(0f,0f,indicatorObj.transform.position.z);
-		indicatorObj.transform.Translate(Convert.ToSingle(indicatorXOffset) * thisPageIndex,0f,0f,Space.Self);
+		indicatorObj.transform.Translate(indicatorXOffset * thisPageIndex,0f,0f,Space.Self);
 		// Each extra dot shifts the holder left by half a spacing, keeping the row centred.
 		if(thisPageIndex > 0) indicatorHolderObj.transform.Translate(-(indicatorXOffset * 0.5f),0f,0f);
 		pageIndicators.Add(indicatorObj);
@@ -224,10 +223,9 @@ class MenuModeSelection : MonoBehaviour
 	
 	GameObject FindChild(string childName, Transform parentTransform)
 	{
-		Transform target = parentTransform;
-		if(target == null) return null;
+		if(parentTransform == null) return null;
 		GameObject childObj = null;
-		foreach(Transform t in target)
+		foreach(Transform t in parentTransform)
 		{			
 			childObj = FindChild(childName,t);
 			if(childObj != null) return childObj;

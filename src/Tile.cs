@@ -12,7 +12,7 @@ class Tile : MonoBehaviour {
 	/// Type and Theme are read in Awake, so they must be set on the prefab before instantiation.
 	/// Changing them later does not rebuild the paths.
 	/// </summary>
-	public Type type = global::Tile.Type.Turn; 
+	public Type type = Type.Turn; 
 	
 	public enum Type { Straight, Cross, Turn, Coop };
 	
@@ -169,7 +169,7 @@ class Tile : MonoBehaviour {
 	public void Turn() {
 		// A turn is refused while any tween is running, which stops overlapping 90-degree
 		// rotations from drifting off the grid.
-		if(!IsStill() == true) { return; }
+		if(!IsStill()) { return; }
 		gameObject.BroadcastMessage("Dizzy", null, SendMessageOptions.DontRequireReceiver);
 		Hashtable turnHash = new Hashtable();							
 		turnHash.Add("time", 0.05f);

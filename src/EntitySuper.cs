@@ -10,7 +10,6 @@ class EntitySuper : MonoBehaviour
     public AudioClip superMusic;
     public float superDelay = 5;
     public Delay superTime = new Delay();
-    private GameObject particleObj;
     private ArrayList particleObjs = new ArrayList();
 
     public AudioClip[] audioClipsToSpawn = new AudioClip[0];
@@ -50,7 +49,7 @@ class EntitySuper : MonoBehaviour
         
         foreach (GameObject prefab in prefabsToSpawn)
         {
-            particleObj = (GameObject)Instantiate(prefab, transform.position, Quaternion.identity);
+            GameObject particleObj = (GameObject)Instantiate(prefab, transform.position, Quaternion.identity);
             // Each is kept in particleObjs, so StopSuper destroys them all.
             particleObj.transform.parent = gameObject.transform;
             particleObjs.Add(particleObj);
